@@ -35,7 +35,7 @@ namespace AlbumSiteStub
 
         public SiteStub(int Port)
         {
-            string Catalogue = Path.Combine(Path.GetDirectoryName(typeof(SiteStub).Assembly.Location), "catalogue.txt");
+            string Catalogue = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalogue.txt");
             foreach (string Line in File.ReadAllLines(Catalogue))
             {
                 if (Line.Trim() == "" || Line.StartsWith("#"))
