@@ -26,7 +26,7 @@ namespace AlbumSiteStub
     /// </summary>
     public class SiteStub
     {
-        public const int SongSize = 300 * 1024;     // Размер файла песни
+        const int SongSize = 300 * 1024;            // Размер файла песни
         const int ChunkSize = 16 * 1024;            // Кусок, отдаваемый за раз
         const int ChunkPause = 80;                  // Пауза между кусками, мс
 
@@ -92,12 +92,12 @@ namespace AlbumSiteStub
             try
             {
                 // /Album/<номер>/..., /Song/<номер>/<песня>, /Download?album=<номер>&song=<песня>
-                string[] Path = Context.Request.Url.AbsolutePath.Trim('/').Split('/');
-                string Kind = Path[0].ToLower();
-                string Id = Path.Length > 1 ? Path[1] : Context.Request.QueryString["album"];
+                string[] Segments = Context.Request.Url.AbsolutePath.Trim('/').Split('/');
+                string Kind = Segments[0].ToLower();
+                string Id = Segments.Length > 1 ? Segments[1] : Context.Request.QueryString["album"];
                 StubAlbum Album = Albums.FirstOrDefault(a => a.Id == Id);
                 int Index;
-                if (!int.TryParse(Kind == "download" ? Context.Request.QueryString["song"] : Path.Length > 2 ? Path[2] : "", out Index))
+                if (!int.TryParse(Kind == "download" ? Context.Request.QueryString["song"] : Segments.Length > 2 ? Segments[2] : "", out Index))
                     Index = -1;
 
                 if (Album != null && Kind == "album")
