@@ -22,7 +22,7 @@ namespace AlbumSiteStub
     }
 
     /// <summary>
-    /// HTTP-сервер на 127.0.0.1, которому программа шлет запросы как прокси
+    /// HTTP-сервер на порту ПОРТ, которому программа шлет запросы как прокси (http://127.0.0.1:ПОРТ)
     /// </summary>
     public class SiteStub
     {
@@ -43,6 +43,7 @@ namespace AlbumSiteStub
                 string[] Parts = Line.Split('|');
                 Albums.Add(new StubAlbum { Id = Parts[0], Artist = Parts[1], Title = Parts[2], Songs = Parts.Skip(3).ToArray() });
             }
+            // "+": запросы через прокси несут имя сайта, а не 127.0.0.1
             Listener.Prefixes.Add("http://+:" + Port + "/");
         }
 
