@@ -62,9 +62,7 @@ namespace MAudioDownloaderApplication
 
             BtnToolFolderBtn.Text = "Папка";
             BtnToolFolderBtn.Image = Properties.Resources.folder;
-            // This sets BtnToolStop, not the folder button, so the folder button keeps its default
-            // tooltip behaviour.
-            BtnToolStop.AutoToolTip = false;
+            BtnToolFolderBtn.AutoToolTip = false;
             Items.Add(BtnToolFolderBtn);
 
             ItemToolBrowse.Text = "Обзор...";

@@ -143,6 +143,8 @@ namespace MAudioDownloaderApplication
         /// <param name="keys">Аргументы</param>
         public void MyTextBoxKeyDown(object obj, KeyEventArgs keys)
         {
+            // Если текстбокс не был очищен перед вводом ссылок, то очищаем перед первым вводом
+            MyTextBoxClick(obj, new EventArgs());
             // Ctrl + A
             if (keys.Control && keys.KeyCode == Keys.A)
             {
@@ -161,8 +163,6 @@ namespace MAudioDownloaderApplication
                 MyText.ScrollToCaret();
                 keys.SuppressKeyPress = true;   // Отключаем звуковой сигнал
             }
-            // Если текстбокс не был очищен перед вводом ссылок, то очищаем перед первым вводом
-            MyTextBoxClick(obj, new EventArgs());   
         }
 
         /// <summary>
@@ -353,9 +353,9 @@ namespace MAudioDownloaderApplication
         /// <param name="progress">Проценты загрузки песни</param>
         public void WorkUpdateProgress(int progress)
         {
-            // An aborted worker can still have a progress update queued through Invoke; skipping
-            // it keeps a stale percentage from overwriting the zero set by the Stop button.
-            if (MyWorkThread.ThreadState != System.Threading.ThreadState.Aborted)
+            // An aborted or aborting worker can still have a progress update queued through Invoke;
+            // skipping it keeps a stale percentage from overwriting the zero set by the Stop button.
+            if ((MyWorkThread.ThreadState & (System.Threading.ThreadState.AbortRequested | System.Threading.ThreadState.Aborted | System.Threading.ThreadState.Stopped)) == 0)
             {
                 EventsForm.MyStatusStrip.StatusProgressBar.Value = progress;
             }

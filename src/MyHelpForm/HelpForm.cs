@@ -38,11 +38,14 @@ namespace MyHelpForm
         }
 
         /// <summary>
-        /// Every navigation, link clicks included, is handed to the system default handler and then
-        /// cancelled, so the help page itself is never replaced.
+        /// Every navigation but the blank page that DocumentText loads first, link clicks included,
+        /// is handed to the system default handler and then cancelled, so the help page itself is
+        /// never replaced.
         /// </summary>
         void HelpBrowser_Navigating(object sender, WebBrowserNavigatingEventArgs e)
         {
+            if (e.Url.ToString() == "about:blank")
+                return;
             System.Diagnostics.Process.Start(e.Url.ToString());
             e.Cancel = true;
         }

@@ -63,6 +63,12 @@ namespace MAudioDownloaderApplication.Tests
             FormDriver.Key(Form.MyTextBox, Keys.ControlKey | Keys.Control);
             Assert.Equal("", Form.MyTextBox.Text);
             Form.Close();
+
+            // Ctrl+V первой клавишей (Ctrl нажат еще до фокуса) вставляет, а не стирает вставленное
+            Form = FormDriver.Open();
+            FormDriver.Key(Form.MyTextBox, Keys.Control | Keys.V);
+            Assert.Equal(new[] { "http://myzuka.ru/Album/101/a", "" }, Form.MyTextBox.Lines);
+            Form.Close();
         }
 
         [Fact]
