@@ -13,9 +13,19 @@ namespace MAudioDownloaderApplication
     {
         string CurrentPath;     // Текущий путь сохранения
         bool Error;             // Есть ли ошибка при загрузке?
+        bool Busy;              // Идет ли загрузка? Сбрасывается только после события завершения
 
         int Progress;           // В процентах
         WebClient FileClient = new WebClient();
+
+        /// <summary>
+        /// Конструктор
+        /// </summary>
+        public Downloader()
+        {
+            FileClient.DownloadFileCompleted += new AsyncCompletedEventHandler(DownloadFileCompleted);
+            FileClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadProgressChanged);
+        }
 
         /// <summary>
         /// Загрузка html страницы
@@ -24,9 +34,11 @@ namespace MAudioDownloaderApplication
         /// <returns>Страница в виде строки</returns>
         public string DownloadString(string URL)
         {
-            WebClient MyClient = new WebClient();
-            MyClient.Encoding = Encoding.UTF8;
-            return MyClient.DownloadString(URL);
+            using (WebClient MyClient = new WebClient())
+            {
+                MyClient.Encoding = Encoding.UTF8;
+                return MyClient.DownloadString(URL);
+            }
         }
 
         /// <summary>
@@ -42,7 +54,15 @@ namespace MAudioDownloaderApplication
         /// </summary>
         public bool DownloadFileBusy
         {
-            get { return FileClient.IsBusy; }
+            get { return Busy; }
+        }
+
+        /// <summary>
+        /// Была ли ошибка при загрузке файла?
+        /// </summary>
+        public bool DownloadFileError
+        {
+            get { return Error; }
         }
 
         /// <summary>
@@ -73,11 +93,8 @@ namespace MAudioDownloaderApplication
 
             // Загрузка
             CurrentPath = FilePath;     // На случай, если сорвалась в середине, нужно удалить не загруженный файл
-            // Handlers are added after the download starts and again on every call, so the same
-            // client collects one more copy of each handler with every file.
+            Busy = true;
             FileClient.DownloadFileAsync(new Uri(URL), FilePath);
-            FileClient.DownloadFileCompleted += new AsyncCompletedEventHandler(DownloadFileCompleted);
-            FileClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadProgressChanged);
         }
 
         /// <summary>
@@ -99,6 +116,7 @@ namespace MAudioDownloaderApplication
             {
                 Error = true;
             }
+            Busy = false;
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace MAudioDownloaderApplication
             try
             {
                 // Этап поиска ссылок на песни
-                WorkForm.MyStatusStrip.StatusLabel.Text = "Обработка ссылок...";
+                WorkForm.Invoke(new Action(() => WorkForm.MyStatusStrip.StatusLabel.Text = "Обработка ссылок..."));
                 WorkForm.Invoke(MyEvents.DoWorkMarqueeDelegate, true);      // Включаем бегунок на progressbar
                 List<Song> MySongs = GetSongs();                            // Получение ссылок на песни
 
@@ -98,11 +98,11 @@ namespace MAudioDownloaderApplication
                     for (int i = 0; i < MySongs.Count; i++)
                     {
                         // Получение пути полного имени песни
-                        string SaveDir = WorkForm.MyToolStrip.ItemToolTextBox.Text;             // Путь сохранения песен в Mp3
+                        string SaveDir = (string)WorkForm.Invoke(new Func<string>(() => WorkForm.MyToolStrip.ItemToolTextBox.Text));   // Путь сохранения песен в Mp3
                         string FullSavePath = PathUtils.GetSongPath(SaveDir, CurrentPathType, MySongs[i]);
 
                         // Обновляем статусбар для текущего файла
-                        WorkForm.MyStatusStrip.StatusLabel.Text = "[" + (i + 1) + " из " + MySongs.Count + "] " + MySongs[i].ToString();
+                        WorkForm.Invoke(new Action(() => WorkForm.MyStatusStrip.StatusLabel.Text = "[" + (i + 1) + " из " + MySongs.Count + "] " + MySongs[i].ToString()));
                         // Marquee is switched off for each song because the progress bar must show
                         // percentages while the file downloads.
                         WorkForm.Invoke(MyEvents.DoWorkMarqueeDelegate, false);     // Выключаем бегунок на progressbar
@@ -115,6 +115,11 @@ namespace MAudioDownloaderApplication
                             // Обновляем progressbar
                             WorkForm.Invoke(MyEvents.DoWorkProgressDelegate, DownloaderClass.DownloadFileProgress);
                         }
+                    }
+                    // Ошибка загрузки последней песни проверяется здесь, следующей загрузки уже не будет
+                    if (DownloaderClass.DownloadFileError)
+                    {
+                        throw new Exception();
                     }
                     // Set only after the last file, so an abort that arrives through the closing
                     // WorkStop call shows the finished message instead of the stopped one.
@@ -130,7 +135,8 @@ namespace MAudioDownloaderApplication
                 DownloaderClass.DownloadFileStop();
                 if (SongsLoaded)        // Если все песни загружены, то значит при остановки было нажата кнопка "Стоп"
                 {
-                    WorkForm.MyStatusStrip.StatusLabel.Text = "Загрузка завершена!";
+                    // Без ожидания: поток интерфейса еще в обработчике кнопки "Остановить", прервавшем этот поток
+                    WorkForm.BeginInvoke(new Action(() => WorkForm.MyStatusStrip.StatusLabel.Text = "Загрузка завершена!"));
                 }
             }
             catch (Exception ex)                                // При любой ошибке на этапе поиска ссылок или загрузки
@@ -142,7 +148,7 @@ namespace MAudioDownloaderApplication
                     ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 // Ошибка загрузки
-                WorkForm.MyStatusStrip.StatusLabel.Text = "Ошибка загрузки!";
+                WorkForm.Invoke(new Action(() => WorkForm.MyStatusStrip.StatusLabel.Text = "Ошибка загрузки!"));
                 // The error path resets the interface the same way through WorkStop.
                 WorkForm.Invoke(MyEvents.DoWorkStopDelegate);
             }

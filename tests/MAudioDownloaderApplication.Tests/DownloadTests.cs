@@ -45,6 +45,8 @@ namespace MAudioDownloaderApplication.Tests
 
         public void Dispose()
         {
+            // Проверка потоков - только в тесте загрузки: окно ошибки под Mono выключает главную форму из своего потока
+            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
             if (Directory.Exists(SaveDir))
                 Directory.Delete(SaveDir, true);
         }
@@ -68,6 +70,8 @@ namespace MAudioDownloaderApplication.Tests
         [Fact]
         public void StartDownloadsEveryAlbumSong()
         {
+            // Как в .NET под отладчиком: элементы формы не из ее потока - ошибка
+            System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
             MainForm Form = StartDownload("http://myzuka.ru/Album/101/Pervy-sneg", "", "http://myzuka.ru/album/202/night-trains");
 
             Assert.False(Form.MyToolStrip.BtnToolStart.Enabled);
@@ -98,6 +102,26 @@ namespace MAudioDownloaderApplication.Tests
             Thread.Sleep(500);
             Assert.Empty(Directory.GetFiles(SaveDir, "*", SearchOption.AllDirectories));
             Form.Close();
+        }
+
+        [Fact]
+        public void LastSongErrorIsNotShownAsFinished()
+        {
+            IWebProxy SiteProxy = WebRequest.DefaultWebProxy;
+            SiteFixture Broken = new SiteFixture();
+            MainForm Form = StartDownload("http://myzuka.ru/Album/202/b");
+            FormDriver.WaitFor(() => Form.MyStatusStrip.StatusLabel.Text.StartsWith("[1 из 2] "));
+            StubAlbum Album = Broken.Site.Albums[1];
+            Album.Songs = Album.Songs.Take(1).ToArray();    // Последней песни на сайте уже нет
+
+            FormDriver.WaitFor(() => System.Windows.Forms.Application.OpenForms.Count > 1);
+            System.Windows.Forms.Form ErrorBox = System.Windows.Forms.Application.OpenForms[1];
+            ErrorBox.Invoke(new Action(ErrorBox.Close));
+            FormDriver.WaitFor(() => Form.MyToolStrip.BtnToolStart.Enabled);
+            Assert.NotEqual("Загрузка завершена!", Form.MyStatusStrip.StatusLabel.Text);
+            Form.Close();
+            Broken.Dispose();
+            WebRequest.DefaultWebProxy = SiteProxy;
         }
 
         [Fact]
