@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Net;
 using HtmlAgilityPack;  // Парсинг HTML страниц
 
 namespace MAudioDownloaderApplication
@@ -40,7 +41,7 @@ namespace MAudioDownloaderApplication
                 MyCurrentSong.Artist = DocParserAudioPage.DocumentNode.SelectSingleNode("//td[2]/a[contains(@href,'Artist')]").InnerText;
                 MyCurrentSong.Album = DocParserAudioPage.DocumentNode.SelectSingleNode("//td[2]/a[contains(@href,'Album')]").InnerText;
                 MyCurrentSong.Name = DocParserAudioPage.DocumentNode.SelectSingleNode("//span[contains(@itemprop,'name')]").InnerText;
-                MyCurrentSong.URL = "http://myzuka.ru" + HtmlDecoder.HtmlDecode(DocParserAudioPage.DocumentNode.SelectSingleNode("//a[contains(@href,'Download')]").Attributes["href"].Value);
+                MyCurrentSong.URL = "http://myzuka.ru" + WebUtility.HtmlDecode(DocParserAudioPage.DocumentNode.SelectSingleNode("//a[contains(@href,'Download')]").Attributes["href"].Value);
 
                 MyListSongs.Add(MyCurrentSong);
             }

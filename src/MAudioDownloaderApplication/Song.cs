@@ -1,3 +1,5 @@
+using System.Net;
+
 namespace MAudioDownloaderApplication
 {
     /// <summary>
@@ -54,7 +56,7 @@ namespace MAudioDownloaderApplication
             // Every value is HTML-decoded and trimmed on assignment, so parsed page text can be
             // stored as is; the parser decodes the download href once more before this setter
             // decodes it again.
-            set { ArtistStr = HtmlDecoder.HtmlDecode(value).Trim(); }
+            set { ArtistStr = WebUtility.HtmlDecode(value).Trim(); }
         }
 
         /// <summary>
@@ -63,7 +65,7 @@ namespace MAudioDownloaderApplication
         public string Album
         {
             get { return AlbumStr; }
-            set { AlbumStr = HtmlDecoder.HtmlDecode(value).Trim(); }
+            set { AlbumStr = WebUtility.HtmlDecode(value).Trim(); }
         }
 
         /// <summary>
@@ -72,7 +74,7 @@ namespace MAudioDownloaderApplication
         public string Name
         {
             get { return NameStr; }
-            set { NameStr = HtmlDecoder.HtmlDecode(value).Trim(); }
+            set { NameStr = WebUtility.HtmlDecode(value).Trim(); }
         }
 
         /// <summary>
@@ -81,7 +83,7 @@ namespace MAudioDownloaderApplication
         public string URL
         {
             get { return URLStr; }
-            set { URLStr = HtmlDecoder.HtmlDecode(value).Trim(); }
+            set { URLStr = WebUtility.HtmlDecode(value).Trim(); }
         }
     }
 }
