@@ -127,7 +127,7 @@ namespace MAudioDownloaderApplication
         public void DownloadProgressChanged(object obj, DownloadProgressChangedEventArgs e)
         {
             // ProgressPercentage stays at 0 while the server gives no content length.
-            Progress = (e as DownloadProgressChangedEventArgs).ProgressPercentage;
+            Progress = e.ProgressPercentage;
         }
     }
 }
