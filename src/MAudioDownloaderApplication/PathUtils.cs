@@ -49,19 +49,19 @@ namespace MAudioDownloaderApplication
         {
             string ResultPath = SavePath;
             
-            string MLSArtistStr = RemoveInvalidChars(MySong.Artist);
-            string MLAlbumStr = RemoveInvalidChars(MySong.Album);
-            string MLNameStr = RemoveInvalidChars(MySong.Name);
+            string ArtistStr = RemoveInvalidChars(MySong.Artist);
+            string AlbumStr = RemoveInvalidChars(MySong.Album);
+            string NameStr = RemoveInvalidChars(MySong.Name);
 
             switch (MyPathType)
             {
                 case PathTypes.FolderArtistAlbum:
                     // With SavePath "D:\Music", artist "A", album "B" and name "C", this gives
                     // "D:\Music\A\B\" and then "D:\Music\A\B\C.mp3".
-                    ResultPath = ResultPath + "\\" + MLSArtistStr + "\\" + MLAlbumStr + "\\";
+                    ResultPath = ResultPath + "\\" + ArtistStr + "\\" + AlbumStr + "\\";
                     break;
                 case PathTypes.FolderAlbum:
-                    ResultPath = ResultPath + "\\" + MLAlbumStr + "\\";
+                    ResultPath = ResultPath + "\\" + AlbumStr + "\\";
                     break;
                 case PathTypes.Folder:
                     ResultPath = ResultPath + "\\";
@@ -69,7 +69,7 @@ namespace MAudioDownloaderApplication
             }
             // An enum value outside the three cases adds no separator, so the name is glued
             // straight onto SavePath.
-            ResultPath = ResultPath + MLNameStr + ".mp3";
+            ResultPath = ResultPath + NameStr + ".mp3";
 
             // Возвращаем полный путь
             return ResultPath;
